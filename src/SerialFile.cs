@@ -5,7 +5,6 @@ using System.Xml;
 using System.Data;
 using System.IO;
 
-using TECIT.TFORMer.Objects;
 
 namespace TFORMerNET_QuickPrint
 {

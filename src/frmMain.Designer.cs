@@ -853,7 +853,7 @@ namespace TFORMerNET_QuickPrint
 
 					if (m_qpSettings.IsPrinterOutputType)
 					{
-						if (m_qpSettings.OutputType == QPSettings.OutputTypes.NormalPrinter)
+						if (m_qpSettings.OutputType == QPSettings.OutputTypes.Printer)
 						{
 							job.PrinterName = m_qpSettings.Printer;
 						}

@@ -78,7 +78,7 @@ namespace TFORMerNET_QuickPrint
       // 
       resources.ApplyResources(this.pictureBox1, "pictureBox1");
       this.pictureBox1.Cursor = System.Windows.Forms.Cursors.Hand;
-      this.pictureBox1.Image = global::TFORMerNET_QuickPrint.Properties.Resources.TEC_IT_Banner_120x29;
+      this.pictureBox1.Image = global::TFORMerNET_QuickPrint.Properties.Resources.CYVAVEL_Banner_120x29;
       this.pictureBox1.Name = "pictureBox1";
       this.pictureBox1.TabStop = false;
       this.pictureBox1.Click += new System.EventHandler(this.pictureBox1_Click);
