@@ -124,6 +124,11 @@ namespace TFORMerNET_QuickPrint.Tests
 			return main;
 		}
 
+		public static frmMain NewMainForm(string formName, out string folder)
+		{
+			return NewMainForm(NewRepository(out folder), folder, formName);
+		}
+
 		/// <summary>
 		/// Runs the action and closes every modal window it opens; returns their texts.
 		/// </summary>

@@ -27,8 +27,7 @@ namespace TFORMerNET_QuickPrint.Tests
 		public void SingleMaskShowsFieldsInDisplayOrderWithTheSerialReadOnly()
 		{
 			string folder;
-			string repository = Helpers.NewRepository(out folder);
-			DataGridView grid = Grid(Helpers.NewMainForm(repository, folder, "Label"));
+			DataGridView grid = Grid(Helpers.NewMainForm("Label", out folder));
 
 			Assert.Equal(new object[] { "Serial", "Price", "Item", Resources.DfColNameNumberOfCopies, Resources.DfColNamePrintCopies },
 				grid.Rows.Cast<DataGridViewRow>().Select(r => r.HeaderCell.Value));
@@ -41,8 +40,7 @@ namespace TFORMerNET_QuickPrint.Tests
 		public void SingleMaskMakesRecordAndPrintCopiesAndLeavesEmptyCellsOut()
 		{
 			string folder;
-			string repository = Helpers.NewRepository(out folder);
-			frmMain main = Helpers.NewMainForm(repository, folder, "Label");
+			frmMain main = Helpers.NewMainForm("Label", out folder);
 			ucAbstractInputMask mask = Helpers.Get<ucAbstractInputMask>(main, "m_control");
 			DataGridView grid = Grid(main);
 			grid[0, 1].Value = "12";
@@ -63,8 +61,7 @@ namespace TFORMerNET_QuickPrint.Tests
 		public void SingleMaskRefusesACopyCountOutsideOneToTenThousand()
 		{
 			string folder;
-			string repository = Helpers.NewRepository(out folder);
-			frmMain main = Helpers.NewMainForm(repository, folder, "Label");
+			frmMain main = Helpers.NewMainForm("Label", out folder);
 			ucAbstractInputMask mask = Helpers.Get<ucAbstractInputMask>(main, "m_control");
 			Grid(main)[0, 4].Value = "10001";
 
@@ -78,8 +75,7 @@ namespace TFORMerNET_QuickPrint.Tests
 		public void TableModeContinuesTheSerialsDownTheRowsByTheirRecordCopies()
 		{
 			string folder;
-			string repository = Helpers.NewRepository(out folder);
-			frmMain main = Helpers.NewMainForm(repository, folder, "Label");
+			frmMain main = Helpers.NewMainForm("Label", out folder);
 			SwitchToTableMode(main);
 			ucAbstractInputMask mask = Helpers.Get<ucAbstractInputMask>(main, "m_control");
 			Assert.IsType<ucMultipleInputMask>(mask);
@@ -101,12 +97,11 @@ namespace TFORMerNET_QuickPrint.Tests
 		public void TableModeRollbackAfterAFailedPrintPutsTheSerialsBack()
 		{
 			string folder;
-			string repository = Helpers.NewRepository(out folder);
-			frmMain main = Helpers.NewMainForm(repository, folder, "Label");
+			frmMain main = Helpers.NewMainForm("Label", out folder);
 			SwitchToTableMode(main);
 			string serials = File.ReadAllText(Path.Combine(folder, "serials.xml"));
 			Grid(main).Rows.Add("", "1", "Cup", "4", "1");
-			File.Delete(repository);
+			File.Delete(Path.Combine(folder, "shop.tfr"));
 
 			Assert.Single(Helpers.Dismissing(() => Helpers.Call(main, "btn_print_Click", null, EventArgs.Empty)));
 			Hashtable formSerials = Helpers.Get<Hashtable>(Helpers.Get<ucAbstractInputMask>(main, "m_control"), "m_formSerials");
@@ -119,14 +114,13 @@ namespace TFORMerNET_QuickPrint.Tests
 		public void SavedPrintDataComesBackDefaultsAreSetAndClearKeepsSerialsAndCopies()
 		{
 			string folder;
-			string repository = Helpers.NewRepository(out folder);
-			frmMain main = Helpers.NewMainForm(repository, folder, "Label");
+			frmMain main = Helpers.NewMainForm("Label", out folder);
 			DataGridView grid = Grid(main);
 			grid[0, 2].Value = "Cup";
 			grid[0, 4].Value = "3";
 			Helpers.Call(main, "btnSavePrintData_Click", null, EventArgs.Empty);
 
-			DataGridView reopened = Grid(Helpers.NewMainForm(repository, folder, "Label"));
+			DataGridView reopened = Grid(Helpers.NewMainForm(Path.Combine(folder, "shop.tfr"), folder, "Label"));
 			Assert.Equal("Cup", reopened[0, 2].Value);
 
 			Helpers.Call(main, "btnSetToDefaultData_Click", null, EventArgs.Empty);

@@ -80,8 +80,7 @@ namespace TFORMerNET_QuickPrint.Tests
 		public void NewStartsAnUntitledSessionAndClosingWithChangesAsks()
 		{
 			string folder;
-			string repository = Helpers.NewRepository(out folder);
-			frmMain main = Helpers.NewMainForm(repository, folder, "Label");
+			frmMain main = Helpers.NewMainForm("Label", out folder);
 			Helpers.Call(main, "SaveSettingsAs", Path.Combine(folder, "shop.xml"));
 
 			Helpers.Call(main, "newToolStripMenuItem_Click", null, EventArgs.Empty);
@@ -99,8 +98,7 @@ namespace TFORMerNET_QuickPrint.Tests
 		public void PreviewShowsTheFirstPageOrSaysWhyNot()
 		{
 			string folder;
-			string repository = Helpers.NewRepository(out folder);
-			frmMain main = Helpers.NewMainForm(repository, folder, "Label");
+			frmMain main = Helpers.NewMainForm("Label", out folder);
 			PictureBox preview = Helpers.Get<PictureBox>(main, "imgPreview");
 			TextBox failed = Helpers.Get<TextBox>(main, "tbPreviewFailed");
 			Assert.True(preview.Visible);
@@ -108,19 +106,18 @@ namespace TFORMerNET_QuickPrint.Tests
 			using (Image image = Image.FromFile(preview.ImageLocation))
 				Assert.True(image.Height > image.Width);
 
-			File.Delete(repository);
+			File.Delete(Path.Combine(folder, "shop.tfr"));
 			Helpers.Call(main, "CreatePreview");
 			Assert.False(preview.Visible);
 			Assert.True(failed.Visible);
-			Assert.Contains(repository, failed.Text);
+			Assert.Contains("shop.tfr", failed.Text);
 		}
 
 		[Fact]
 		public void FormWithoutUsedFieldsOffersNoTableModeAndPrintsItsName()
 		{
 			string folder;
-			string repository = Helpers.NewRepository(out folder);
-			frmMain main = Helpers.NewMainForm(repository, folder, "Blank");
+			frmMain main = Helpers.NewMainForm("Blank", out folder);
 			Assert.False(Helpers.Get<CheckBox>(main, "cbMultiInputMode").Enabled);
 			ucAbstractInputMask mask = Helpers.Get<ucAbstractInputMask>(main, "m_control");
 			Assert.Equal(1, Helpers.Get<DataGridView>(mask, "dg_Records").RowCount);
@@ -133,8 +130,7 @@ namespace TFORMerNET_QuickPrint.Tests
 		public void PrintWritesEveryRecordCopyAndAdvancesTheSerials()
 		{
 			string folder;
-			string repository = Helpers.NewRepository(out folder);
-			frmMain main = Helpers.NewMainForm(repository, folder, "Label");
+			frmMain main = Helpers.NewMainForm("Label", out folder);
 			DataGridView grid = Helpers.Get<DataGridView>(Helpers.Get<ucAbstractInputMask>(main, "m_control"), "dg_Records");
 			// Rows: Serial, Price, Item, record copies, print copies.
 			grid[0, 2].Value = "Cup";
