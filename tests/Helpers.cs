@@ -22,7 +22,7 @@ namespace TFORMerNET_QuickPrint.Tests
 		/// a project without forms.
 		/// </summary>
 		public const string RepositoryXml =
-			"<Repository><DataField Name='Company' DefaultValue='ACME'/>" +
+			"<Repository>" +
 			"<Project Name='Shop'>" +
 			"<DataField Name='Serial' Caption='Serial' DisplayOrder='1'/>" +
 			"<DataField Name='Item' Caption='Item' DefaultValue='Box' DisplayOrder='3'/>" +

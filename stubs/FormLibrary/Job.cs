@@ -121,11 +121,7 @@ namespace TECIT.TFORMer
 					throw new TFORMerException("Unknown output kind.", kind);
 				}
 			}
-			catch (TFORMerException)
-			{
-				throw;
-			}
-			catch (Exception ex)
+			catch (Exception ex) when (!(ex is TFORMerException))
 			{
 				throw new TFORMerException("The output cannot be written: " + ex.Message, target, ex);
 			}
