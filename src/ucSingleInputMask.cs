@@ -256,7 +256,7 @@ namespace TFORMerNET_QuickPrint {
             // The single record at index 0 is expanded by the record and print copy counts. Both
             // default to 1 when their row is absent or empty.
             MakeCopies(nRecordCopies, 0, recordSet, nPrintCopies);
-            return 1;
+            return nRecordCopies;
         }
 
         public override bool UpdateInputMask() {

@@ -48,7 +48,7 @@ namespace TFORMerNET_QuickPrint.Tests
 			grid[0, 4].Value = "2";
 
 			JobDataRecordSet records = new JobDataRecordSet();
-			Assert.Equal(1, mask.BuildRecordSet(records));
+			Assert.Equal(3, mask.BuildRecordSet(records));
 			Assert.Equal(3, records.Records.Count);
 			Assert.All(records.Records, r => Assert.Equal(2, r.NumberOfCopies));
 			Assert.Equal(new[] { "100", "105", "110" }, records.Records.Select(r => r.Data["Serial"]));
@@ -94,17 +94,26 @@ namespace TFORMerNET_QuickPrint.Tests
 		}
 
 		[Fact]
-		public void TableModeRollbackAfterAFailedPrintPutsTheSerialsBack()
+		public void RollbackAfterAFailedPrintPutsTheSerialsBackInBothMasks()
 		{
 			string folder;
 			frmMain main = Helpers.NewMainForm("Label", out folder);
-			SwitchToTableMode(main);
 			string serials = File.ReadAllText(Path.Combine(folder, "serials.xml"));
+			QPSettings settings = Helpers.Get<QPSettings>(main, "m_qpSettings");
+			settings.OutputPath = Path.Combine(folder, "missing", "out.txt");
+			Grid(main)[0, 3].Value = "3";
+			Assert.Equal(new[] { string.Format(Resources.ErrDirNotFound, Path.Combine(folder, "missing")) },
+				Helpers.Dismissing(() => Helpers.Call(main, "btn_print_Click", null, EventArgs.Empty)));
+			Hashtable formSerials = Helpers.Get<Hashtable>(Helpers.Get<ucAbstractInputMask>(main, "m_control"), "m_formSerials");
+			Assert.Equal("100", ((ArrayList)formSerials["Serial"])[0]);
+
+			settings.OutputPath = Path.Combine(folder, "out.txt");
+			SwitchToTableMode(main);
 			Grid(main).Rows.Add("", "1", "Cup", "4", "1");
 			File.Delete(Path.Combine(folder, "shop.tfr"));
 
 			Assert.Single(Helpers.Dismissing(() => Helpers.Call(main, "btn_print_Click", null, EventArgs.Empty)));
-			Hashtable formSerials = Helpers.Get<Hashtable>(Helpers.Get<ucAbstractInputMask>(main, "m_control"), "m_formSerials");
+			formSerials = Helpers.Get<Hashtable>(Helpers.Get<ucAbstractInputMask>(main, "m_control"), "m_formSerials");
 			Assert.Equal("100", ((ArrayList)formSerials["Serial"])[0]);
 			Assert.Equal(serials, File.ReadAllText(Path.Combine(folder, "serials.xml")));
 			Assert.False(File.Exists(Path.Combine(folder, Resources.fileLock)));
