@@ -86,8 +86,7 @@ namespace TFORMerNET_QuickPrint
             // Preselect the resolved absolute path, so the browser opens at the current folder
             // even when SerialDir is stored relative.
             chooseDirSerials.SelectedPath = m_rQPSettings.SerialDirFull;
-            chooseDirSerials.ShowDialog();
-            if (m_rQPSettings.SerialDir != chooseDirSerials.SelectedPath)
+            if (chooseDirSerials.ShowDialog() == DialogResult.OK && m_rQPSettings.SerialDir != chooseDirSerials.SelectedPath)
             {
                 m_rQPSettings.SerialDir = chooseDirSerials.SelectedPath;
                 tbSerials.Text = chooseDirSerials.SelectedPath;
@@ -103,8 +102,7 @@ namespace TFORMerNET_QuickPrint
         private void btnDirData_Click(object sender, EventArgs e)
         {
             chooseDirData.SelectedPath = m_rQPSettings.DataDirFull;
-            chooseDirData.ShowDialog((IWin32Window) this);
-            if (tbDirData.Text != chooseDirData.SelectedPath)
+            if (chooseDirData.ShowDialog((IWin32Window) this) == DialogResult.OK && tbDirData.Text != chooseDirData.SelectedPath)
             {
                 m_rQPSettings.DataDir = chooseDirData.SelectedPath;
                 tbDirData.Text = chooseDirData.SelectedPath;
@@ -173,6 +171,7 @@ namespace TFORMerNET_QuickPrint
             dlg.SerialDir = tbSerials.Text;
             dlg.StartPosition = FormStartPosition.CenterParent;
             dlg.ShowDialog((IWin32Window) this); 
+            dlg.Dispose();
             // Set regardless of what happened in the serials dialog, because its changes are not
             // visible from here.
             m_bModifiedSettings = true;

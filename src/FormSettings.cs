@@ -289,6 +289,7 @@ namespace TFORMerNET_QuickPrint
 						{
 							sDir += "\\";
 						}
+						hkey.Close();
 					}
 				}
 				catch
@@ -557,11 +558,17 @@ namespace TFORMerNET_QuickPrint
 
 			if (!String.IsNullOrEmpty(tbDataFile.Text))
 			{
-				FileInfo fi = new FileInfo(tbDataFile.Text);
-				saveFileDialog1.FileName = fi.Name;
-				if (!String.IsNullOrEmpty(fi.DirectoryName))
+				try
 				{
-					saveFileDialog1.InitialDirectory = fi.DirectoryName;
+					FileInfo fi = new FileInfo(tbDataFile.Text);
+					saveFileDialog1.FileName = fi.Name;
+					if (!String.IsNullOrEmpty(fi.DirectoryName))
+					{
+						saveFileDialog1.InitialDirectory = fi.DirectoryName;
+					}
+				}
+				catch
+				{
 				}
 			}
 			// Start folder order: the folder of the current file, then the data directory, then

@@ -109,12 +109,14 @@ namespace TFORMerNET_QuickPrint
 				tbFilename.Visible = false;
 				cbPrinters.Visible = true;
 				lblTarget.Text = Properties.Resources.lblOutputTargetPrinter;
+				btnChooseOutputFile.Visible = false;
 			}
 			else
 			{
 				tbFilename.Visible = true;
 				cbPrinters.Visible = false;
 				lblTarget.Text = Properties.Resources.lblOutputTargetFile;
+				btnChooseOutputFile.Visible = true;
 			}
 
 			// Find the output type in the combo box

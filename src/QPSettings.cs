@@ -267,6 +267,7 @@ namespace TFORMerNET_QuickPrint
                         repository = key.GetValue("TemplateDir", "").ToString();
                         if (!string.IsNullOrEmpty(repository) && !repository.EndsWith("\\"))
                             repository += "\\";
+                        key.Close();
                     }
                 }
                 catch
@@ -786,9 +787,8 @@ namespace TFORMerNET_QuickPrint
                     case "DataFolder":
                         {
                             // Folders are taken only if they exist now. A relative path is checked
-                            // against the process's current directory, not the settings file's
-                            // folder.
-                            if (Directory.Exists(Value))
+                            // against the settings file's folder, as the *Full properties resolve it.
+                            if (Directory.Exists(Path.Combine(Path.GetDirectoryName(filename), Value)))
                             {
                                 m_sDirData = Value;
                             }
@@ -796,7 +796,7 @@ namespace TFORMerNET_QuickPrint
                         }
                     case "SerialsFolder" :
                         {
-                            if (Directory.Exists(Value))
+                            if (Directory.Exists(Path.Combine(Path.GetDirectoryName(filename), Value)))
                             {
                                 m_sDirSerials = Value;
                             }

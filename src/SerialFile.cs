@@ -217,24 +217,25 @@ namespace TFORMerNET_QuickPrint
 				{
 					// The lock file's creation time serves as the time the lock was taken.
 					date = File.GetCreationTime(g_sSerialDirectoryname+Properties.Resources.fileLock).ToString();
-					XmlTextReader reader = new XmlTextReader(g_sSerialDirectoryname+Properties.Resources.fileLock);
-					reader.XmlResolver = null;
-					while(!reader.EOF && reader.Read())
+					using (XmlTextReader reader = new XmlTextReader(g_sSerialDirectoryname+Properties.Resources.fileLock))
 					{
-						reader.MoveToElement();
-						if (reader.Name=="User")
+						reader.XmlResolver = null;
+						while(!reader.EOF && reader.Read())
 						{
-							if (reader.HasAttributes)
+							reader.MoveToElement();
+							if (reader.Name=="User")
 							{
-								user=reader.GetAttribute("name");
-							}
-							if (reader.HasAttributes)
-							{
-								machine=reader.GetAttribute("machine");
+								if (reader.HasAttributes)
+								{
+									user=reader.GetAttribute("name");
+								}
+								if (reader.HasAttributes)
+								{
+									machine=reader.GetAttribute("machine");
+								}
 							}
 						}
 					}
-					reader.Close();
 				}
 				catch  (Exception)
 				{

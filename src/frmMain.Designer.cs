@@ -129,8 +129,8 @@ namespace TFORMerNET_QuickPrint
                 if (row["Key"].ToString() == "culture")
                 {
                   sCulture = row["Value"].ToString();
+                  break;
                 }
-                break;
               }
             }
           }
@@ -366,6 +366,7 @@ namespace TFORMerNET_QuickPrint
 
         //Set the value of our key and close the registry entry
         rk.SetValue("LastConfiguration", sFileName);
+        rk.Close();
       }
       catch (Exception)
       {
@@ -661,7 +662,9 @@ namespace TFORMerNET_QuickPrint
 																	img2.Save(sPreviewFilename);
 																	img2.Dispose();
 
-																	Size s = Image.FromFile(sPreviewFilename).Size;
+																	img = Image.FromFile(sPreviewFilename);
+																	Size s = img.Size;
+																	img.Dispose();
 
 																	if ((s.Width > s.Height && imgPreview.Width < imgPreview.Height) ||
 																	 (s.Width < s.Height && imgPreview.Width > imgPreview.Height))
@@ -1115,7 +1118,8 @@ namespace TFORMerNET_QuickPrint
 				Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(Properties.Resources.RegKeyTFORMer + Properties.Resources.RegKeyHelpDir);
 				if (rk != null)
 				{
-					sHelpDir = rk.ToString();
+					sHelpDir = rk.GetValue("", "").ToString();
+					rk.Close();
 				}
 				else
 				{

@@ -157,6 +157,8 @@ namespace TFORMerNET_QuickPrint {
                             case sRecordCopyFieldName:
                                 try {
                                     nRecordCopies = Convert.ToInt32(_val.ToString());
+                                } catch (OverflowException) {
+                                    nRecordCopies = 0;
                                 } catch (FormatException e) {
                                     MessageBox.Show(string.Format(Properties.Resources.ErrTfValueNotLegal,
                                                                     dg_Records.Columns[c].HeaderText,
@@ -170,6 +172,8 @@ namespace TFORMerNET_QuickPrint {
                             case sPrintCopyFieldName:
                                 try {
                                     nPrintCopies = Convert.ToInt32(_val.ToString());
+                                } catch (OverflowException) {
+                                    nPrintCopies = 0;
                                 } catch (FormatException e) {
                                     MessageBox.Show(string.Format(Properties.Resources.ErrTfValueNotLegal,
                                                                     dg_Records.Columns[c].HeaderText,

@@ -56,6 +56,15 @@ namespace TFORMerNET_QuickPrint.Tests
 			Assert.Equal(QPSettings.StartUpModes.Printing, read.StartUpMode);
 			Assert.False(read.IsDirty);
 			Assert.Equal(string.Format(Resources.DlgCaptionMainFrame, "shop.xml", folder), opened.Text);
+
+			// Folders saved relative to the configuration's folder come back as they are.
+			settings.DataDir = "data";
+			settings.SerialDir = "data";
+			Helpers.Call(main, "saveToolStripMenuItem_Click", null, EventArgs.Empty);
+			Helpers.Call(opened, "newSession", config);
+			read = Helpers.Get<QPSettings>(opened, "m_qpSettings");
+			Assert.Equal("data", read.DataDir);
+			Assert.Equal("data", read.SerialDir);
 		}
 
 		[Fact]
@@ -168,6 +177,25 @@ namespace TFORMerNET_QuickPrint.Tests
 			foreach (string name in locked)
 				Assert.True(Helpers.Get<Control>(main, name).Enabled, name);
 			Assert.True(Helpers.Get<ToolStripMenuItem>(main, "menItemConf1ToolStripMenuItem").Enabled);
+		}
+
+		[Fact]
+		public void HelpOpensThePageInTheFolderTheRegistryNames()
+		{
+			string folder = Helpers.NewFolder() + "/";
+			string key = Resources.RegKeyTFORMer + Resources.RegKeyHelpDir;
+			using (Microsoft.Win32.RegistryKey help = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(key))
+				help.SetValue("", folder);
+			try
+			{
+				frmMain main = Helpers.NewMainForm();
+				Assert.Contains(folder + Resources.fileHelpMain + " ", Assert.Single(
+					Helpers.Dismissing(() => Helpers.Call(main, "quickPrintHelpToolStripMenuItem_Click", null, EventArgs.Empty))));
+			}
+			finally
+			{
+				Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(key);
+			}
 		}
 
 		[Fact]

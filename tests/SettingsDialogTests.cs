@@ -31,6 +31,17 @@ namespace TFORMerNET_QuickPrint.Tests
 			Assert.Equal(folder, settings.SerialDir);
 			Assert.True(dialog.HasModifiedSettings);
 			Assert.True(settings.IsDirty);
+
+			// A folder browser that is cancelled leaves relative folders as they are.
+			settings.SerialDir = "serials";
+			settings.DataDir = "data";
+			dialog = new CommonSettings(settings);
+			dialog.Show();
+			Helpers.Dismissing(() => Helpers.Call(dialog, "btnSerials_Click", null, EventArgs.Empty));
+			Helpers.Dismissing(() => Helpers.Call(dialog, "btnDirData_Click", null, EventArgs.Empty));
+			Assert.Equal("serials", settings.SerialDir);
+			Assert.Equal("data", settings.DataDir);
+			Assert.False(dialog.HasModifiedSettings);
 		}
 
 		private static SerialsSettings ShowSerials(string folder, out DataGridView grid)
