@@ -614,102 +614,75 @@ namespace TFORMerNET_QuickPrint
           //Fail silently, other users may be concurrently creating previews
         }
 
+				String sPreviewFilename = this.m_sPreviewDir + job.ProjectName + job.FormName + DateTime.UtcNow.Millisecond + ".gif";
+				job.PrinterName = "IMGGIF:" + sPreviewFilename;
+
+				job.Print();
+
+				if (!System.IO.File.Exists(sPreviewFilename))
 				{
-					{
-						{
-							{
-								{
-									{
-										{
-											{
-												{
-													{
-														{
-															{
-																{
-
-																	String sPreviewFilename = this.m_sPreviewDir + job.ProjectName + job.FormName + DateTime.UtcNow.Millisecond + ".gif";
-																	job.PrinterName = "IMGGIF:" + sPreviewFilename;
-
-																	job.Print();
-
-																	if (!System.IO.File.Exists(sPreviewFilename))
-																	{
-																		this.tbPreviewFailed.Text = "";
-																		this.tbPreviewFailed.Visible = false;
-																		this.imgPreview.Visible = false;
-																		return;
-																	}
-
-																	//scale the preview image according to our ui element position and size
-																	int preview_image_scale = 15;
-
-																	Image img = Image.FromFile(sPreviewFilename);
-
-																	int width = img.Width;
-																	int height = img.Height;
-
-																	width = (int)(width * ((double)preview_image_scale / 100.0));
-																	height = (int)(height * ((double)preview_image_scale / 100.0));
-
-																	Image.GetThumbnailImageAbort myCallback =
-																		new Image.GetThumbnailImageAbort(this.AbortThumbnailGeneration);
-
-																	Image img2 = img.GetThumbnailImage(width, height, myCallback, IntPtr.Zero);
-
-																	img.Dispose();
-
-																	img2.Save(sPreviewFilename);
-																	img2.Dispose();
-
-																	img = Image.FromFile(sPreviewFilename);
-																	Size s = img.Size;
-																	img.Dispose();
-
-																	if ((s.Width > s.Height && imgPreview.Width < imgPreview.Height) ||
-																	 (s.Width < s.Height && imgPreview.Width > imgPreview.Height))
-																	{
-																		//switch height width
-																		int tmp = imgPreview.Height;
-																		imgPreview.Height = imgPreview.Width;
-																		imgPreview.Width = tmp;
-
-																		//calculate size difference of height and width
-																		int size = Math.Abs((imgPreview.Width - imgPreview.Height) / 2);
-
-																		int locationX = imgPreview.Location.X;
-																		int locationY = imgPreview.Location.Y;
-
-																		//resize preview
-																		if (s.Width > s.Height)
-																		{
-																			locationX -= size;
-																			locationY += size;
-																		}
-																		else
-																		{
-																			locationX += size;
-																			locationY -= size;
-																		}
-
-																		imgPreview.Location = new Point(locationX, locationY);
-
-																	}
-
-																	imgPreview.ImageLocation = sPreviewFilename;
-																}
-															}
-														}
-													}
-												}
-											}
-										}
-									}
-								}
-							}
-						}
-					}
+					this.tbPreviewFailed.Text = "";
+					this.tbPreviewFailed.Visible = false;
+					this.imgPreview.Visible = false;
+					return;
 				}
+
+				//scale the preview image according to our ui element position and size
+				int preview_image_scale = 15;
+
+				Image img = Image.FromFile(sPreviewFilename);
+
+				int width = img.Width;
+				int height = img.Height;
+
+				width = (int)(width * ((double)preview_image_scale / 100.0));
+				height = (int)(height * ((double)preview_image_scale / 100.0));
+
+				Image.GetThumbnailImageAbort myCallback =
+					new Image.GetThumbnailImageAbort(this.AbortThumbnailGeneration);
+
+				Image img2 = img.GetThumbnailImage(width, height, myCallback, IntPtr.Zero);
+
+				img.Dispose();
+
+				img2.Save(sPreviewFilename);
+				img2.Dispose();
+
+				img = Image.FromFile(sPreviewFilename);
+				Size s = img.Size;
+				img.Dispose();
+
+				if ((s.Width > s.Height && imgPreview.Width < imgPreview.Height) ||
+				 (s.Width < s.Height && imgPreview.Width > imgPreview.Height))
+				{
+					//switch height width
+					int tmp = imgPreview.Height;
+					imgPreview.Height = imgPreview.Width;
+					imgPreview.Width = tmp;
+
+					//calculate size difference of height and width
+					int size = Math.Abs((imgPreview.Width - imgPreview.Height) / 2);
+
+					int locationX = imgPreview.Location.X;
+					int locationY = imgPreview.Location.Y;
+
+					//resize preview
+					if (s.Width > s.Height)
+					{
+						locationX -= size;
+						locationY += size;
+					}
+					else
+					{
+						locationX += size;
+						locationY -= size;
+					}
+
+					imgPreview.Location = new Point(locationX, locationY);
+
+				}
+
+				imgPreview.ImageLocation = sPreviewFilename;
 			}
 			catch (TFORMerException tfe)
 			{
