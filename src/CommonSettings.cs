@@ -102,7 +102,7 @@ namespace TFORMerNET_QuickPrint
         private void btnDirData_Click(object sender, EventArgs e)
         {
             chooseDirData.SelectedPath = m_rQPSettings.DataDirFull;
-            if (chooseDirData.ShowDialog((IWin32Window) this) == DialogResult.OK && tbDirData.Text != chooseDirData.SelectedPath)
+            if (chooseDirData.ShowDialog(this) == DialogResult.OK && tbDirData.Text != chooseDirData.SelectedPath)
             {
                 m_rQPSettings.DataDir = chooseDirData.SelectedPath;
                 tbDirData.Text = chooseDirData.SelectedPath;
@@ -170,7 +170,7 @@ namespace TFORMerNET_QuickPrint
             // confirmed is the one being configured.
             dlg.SerialDir = tbSerials.Text;
             dlg.StartPosition = FormStartPosition.CenterParent;
-            dlg.ShowDialog((IWin32Window) this); 
+            dlg.ShowDialog(this); 
             dlg.Dispose();
             // Set regardless of what happened in the serials dialog, because its changes are not
             // visible from here.

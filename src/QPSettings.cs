@@ -243,7 +243,7 @@ namespace TFORMerNET_QuickPrint
                 string sDefaultWorkDir = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                 if (sDefaultWorkDir.Length>0)
                    m_sDirData = sDefaultWorkDir;
-                m_sUser = System.Security.Principal.WindowsIdentity.GetCurrent().Name.ToString();
+                m_sUser = System.Security.Principal.WindowsIdentity.GetCurrent().Name;
             }
             catch (Exception)
             {

@@ -156,10 +156,10 @@ namespace TFORMerNET_QuickPrint
 						{
                             // Only tables named in newSerials are changed, and the step size is
                             // written only where the file already has a stepSize column.
-                            row["current"] = Convert.ToString(((ArrayList)newSerials[origType])[0].ToString());
+                            row["current"] = ((ArrayList)newSerials[origType])[0].ToString();
                             if (table.Columns.IndexOf("stepSize") > -1)
                             {
-                                row["stepSize"] = Convert.ToString(((ArrayList)newSerials[origType])[1].ToString());
+                                row["stepSize"] = ((ArrayList)newSerials[origType])[1].ToString();
                             }
 						}
 					}

@@ -81,7 +81,7 @@ namespace TFORMerNET_QuickPrint
       string[] args = Environment.GetCommandLineArgs();
       if (args.Length > 1)
       {
-        m_sConfigFilePath = args[1].ToString();
+        m_sConfigFilePath = args[1];
       }
 
       String sCulture = "de";
@@ -635,8 +635,8 @@ namespace TFORMerNET_QuickPrint
 				int width = img.Width;
 				int height = img.Height;
 
-				width = (int)(width * ((double)preview_image_scale / 100.0));
-				height = (int)(height * ((double)preview_image_scale / 100.0));
+				width = (int)(width * (preview_image_scale / 100.0));
+				height = (int)(height * (preview_image_scale / 100.0));
 
 				Image.GetThumbnailImageAbort myCallback =
 					new Image.GetThumbnailImageAbort(this.AbortThumbnailGeneration);
@@ -686,7 +686,7 @@ namespace TFORMerNET_QuickPrint
 			}
 			catch (TFORMerException tfe)
 			{
-				tbPreviewFailed.Text = String.Format(Properties.Resources.lblPreviewFailedTFORMer, (tfe).ToString());
+				tbPreviewFailed.Text = String.Format(Properties.Resources.lblPreviewFailedTFORMer, tfe.ToString());
 				tbPreviewFailed.Visible = true;
 				imgPreview.Visible = false;
 			}
@@ -933,7 +933,7 @@ namespace TFORMerNET_QuickPrint
 				catch (TFORMerException tfe)
 				{
 					m_control.Rollback(iRecords);
-					MessageBox.Show(String.Format(Properties.Resources.ErrTfGeneralError, tfe.Message, tfe.Source, tfe.Information, (tfe).ToString()),
+					MessageBox.Show(String.Format(Properties.Resources.ErrTfGeneralError, tfe.Message, tfe.Source, tfe.Information, tfe.ToString()),
 					 Properties.Resources.DlgCaptionError, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
 				catch (Exception ex)
