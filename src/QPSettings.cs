@@ -334,23 +334,20 @@ namespace TFORMerNET_QuickPrint
         {
             get
             {
-                string path;
                 try
                 {
                     // Relative paths resolve against the settings file's folder, and a rooted
                     // SerialDir is kept as is. Example: file "C:\cfg\qp.xml" with "..\serials"
                     // gives "C:\serials". With no file name, GetDirectoryName throws and the
                     // startup path is used instead.
-                    path = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(m_sFileName), SerialDir));
-                    return path;
+                    return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(m_sFileName), SerialDir));
                 }
                 catch
                 {
                 }
                   try
                 {
-                    path = Path.GetFullPath(Path.Combine(System.Windows.Forms.Application.StartupPath, SerialDir));
-                    return path;
+                    return Path.GetFullPath(Path.Combine(System.Windows.Forms.Application.StartupPath, SerialDir));
                 }
                 catch
                 {
@@ -368,21 +365,18 @@ namespace TFORMerNET_QuickPrint
         {
             get
             {
-                string path;
                 try
                 {
                     // Same resolution as SerialDirFull. An empty DataDir yields the base folder
                     // itself.
-                    path = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(m_sFileName), DataDir));
-                    return path;
+                    return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(m_sFileName), DataDir));
                 }
                 catch
                 {
                 }
                 try
                 {
-                    path = Path.GetFullPath(Path.Combine(System.Windows.Forms.Application.StartupPath, DataDir));
-                    return path;
+                    return Path.GetFullPath(Path.Combine(System.Windows.Forms.Application.StartupPath, DataDir));
                 }
                 catch
                 {
