@@ -235,20 +235,20 @@ namespace TFORMerNET_QuickPrint {
                         dg_Records.Rows[r].Cells[i].Value =  Convert.ToString(nextFormSerial);
 
                         // count  up from last entry, if any
-                        string nRecordCopies = "";
+                        string sRecordCopies = "";
                         // A row with no copy value does not advance the serial, so the next row
                         // repeats the same number.
                         if (dg_Records.Rows[r].Cells[sRecordCopyFieldName].Value != null) {
-                            nRecordCopies = dg_Records.Rows[r].Cells[sRecordCopyFieldName].Value.ToString();
+                            sRecordCopies = dg_Records.Rows[r].Cells[sRecordCopyFieldName].Value.ToString();
                             ulong iRecordCopies = 1;
                             // convert, with error handling
                             try {
-                                iRecordCopies = Convert.ToUInt64(nRecordCopies);
+                                iRecordCopies = Convert.ToUInt64(sRecordCopies);
                             } catch {
                                 MessageBox.Show(string.Format(Properties.Resources.ErrInput,
                                                                          Properties.Resources.DfColNameNumberOfCopies,
                                                                          r + 1,
-                                                                         nRecordCopies),
+                                                                         sRecordCopies),
                                                                          Properties.Resources.DlgCaptionError, MessageBoxButtons.OK,
                                                                          MessageBoxIcon.Asterisk);
                                 // An unreadable count is shown to the user and replaced by 1. The
